@@ -13,8 +13,8 @@ public class CHARAController : MonoBehaviour
 
     public GameObject resetPos;
 
-    private Vector2 targetPos;
-    private Vector2 currentPos;
+    private Vector3 targetPos;
+    private Vector3 currentPos;
 
     private float animationTime;
     public float maxAnimationTime = .4f;
@@ -38,7 +38,7 @@ public class CHARAController : MonoBehaviour
     void Start()
     {
         knifeDMG.SetActive(false);
-        // targetPos is captured once at Start; being Vector2, it keeps only x and y.
+        // targetPos is captured once at Start.
         targetPos = transform.position;
     }
 
@@ -89,9 +89,8 @@ public class CHARAController : MonoBehaviour
             state = STATE.DEFAULT;
         }
 
-        Vector2 diff = targetPos - currentPos;
-        Vector2 tmpPos = currentPos + diff * (animationTime / maxAnimationTime);
-        // Assigning a Vector2 sets z to 0, so the slide flattens the player onto z = 0.
+        Vector3 diff = targetPos - currentPos;
+        Vector3 tmpPos = currentPos + diff * (animationTime / maxAnimationTime);
         transform.position = tmpPos;
     }
 

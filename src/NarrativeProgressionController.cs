@@ -131,10 +131,9 @@ public class NarrativeProgressionController : MonoBehaviour {
                 seventhAttack.SetActive(false);
                 hitDialogue += 2;
                 break;
-            // Shows sixteen lines but skips seventeen, so the next hit starts one line further on.
             case 13:
                 Dialogue(hitDialogue, hitDialogue + 15);
-                hitDialogue += 17;
+                hitDialogue += 16;
                 fourthAttack.SetActive(false);
                 audioMngr.Stop();
                 audioMngr.clip = theChoice;
