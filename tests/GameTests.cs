@@ -258,12 +258,13 @@ public class GameTests
         Run("wait 1.5", "hold W 1");
         Vector3 at = Game.player.transform.position;
         Assert.Equal(1, Count("Bones(Clone)"));
-        Run("hold W 0.3");
+        Run("hold W 0.2");
         Assert.Equal(at.z, Game.player.transform.position.z);
         Game.player.SendMessage("ResumeMove");
-        Run("hold S 0.3", "hold W 0.3");
+        Run("hold S 0.3", "hold W 0.4");
         Assert.Equal(1, Count("Bones(Clone)"));
-        Assert.Contains("scene 2: game over", Run("wait 1"));
+        Assert.Contains("scene 1: fight", Run("wait 0.05"));
+        Assert.Contains("scene 2: game over", Run("wait 0.5"));
     }
 
     [Fact]
@@ -273,7 +274,7 @@ public class GameTests
         Game.player.SendMessage("ReceiveDamage", 100f);
         for (int i = 0; i < 200 && Engine.scene == 1; i++) Run("wait 0.1");
         Assert.Equal("0/92", Game.lifeText.text);
-        Assert.Contains("scene 2: game over", Run("wait 0.1"));
+        Assert.Contains("scene 2: game over", Run("wait 0.5"));
         Assert.Contains("text: \"looks like", Run("wait 3"));
         for (int i = 0; i < 500 && Game.typer.text != "one more try won't hurt. much."; i++) Run("press Return");
         Assert.Contains("scene 2: game over", Run("press Return"));
