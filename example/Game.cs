@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Game
 {
-    public const string Usage = "commands: wait S | press KEY | hold KEY S | click Start | click Quit";
+    const string Usage = "commands: wait S | press KEY | hold KEY S | click Start | click Quit";
     static readonly string[] sceneNames = { "menu", "fight", "game over", "credits" };
 
     public static void Start()
@@ -74,7 +73,8 @@ public static partial class Game
             lines.Add("waves: " + string.Join(", ", waves.Where(w => w.activeSelf).Select(w => w.name)));
             var field = Engine.objects.Where(o => o.activeInHierarchy && fieldNames.Contains(o.name))
                 .Select(o => o.GetComponent<BlasterController>() is BlasterController b
-                    ? $"Blaster {b.state} eyes {b.GetComponentInChildren<Renderer>()?.material?.name ?? "gone"}" : o.name);
+                    ? $"Blaster {b.state} at y {o.transform.position.y:F0} eyes {b.GetComponentInChildren<Renderer>()?.material?.name ?? "gone"}"
+                    : o.name == "Platform(Clone)" ? $"Platform at z {o.transform.position.z:F0}" : o.name);
             lines.Add("field: " + string.Join(", ", field.GroupBy(n => n).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key)));
             GameObject miss = Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == "MISS(Clone)");
             if (miss != null)
