@@ -29,12 +29,12 @@ public static partial class Game
         if (verb == "wait" && secondsOk) Frames(seconds, null);
         else if (verb == "press" && keyOk) Frames(Time.deltaTime, key);
         else if (verb == "hold" && keyOk && secondsOk && words.Length == 3) Frames(seconds, key);
-        else if (verb == "click" && words.Length == 2 && buttons.TryGetValue(words[1], out Action click))
+        else if (verb == "click" && words.Length == 2 && Engine.scene == 0 && buttons.TryGetValue(words[1], out Action click))
         {
             click();
             Frames(Time.deltaTime, null);
         }
-        else return Usage + (verb == "click" ? "; buttons here: " + string.Join(", ", buttons.Keys) : "");
+        else return Usage + (verb == "click" ? "; the buttons are on the menu" : "");
         return Screen();
     }
 

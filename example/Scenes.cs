@@ -13,7 +13,7 @@ public static partial class Game
     static readonly TextAsset dialogueFile = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Dialogue.txt")));
     static readonly Material whiteEyes = new Material { name = "white" }, blueEyes = new Material { name = "blue" };
 
-    static Dictionary<string, Action> buttons = new Dictionary<string, Action>();
+    static Dictionary<string, Action> buttons;
     public static List<GameObject> waves;
     public static GameObject player, dialogueBox, cupcakeBox;
     public static Text typer, lifeText, cupcakeText;
@@ -45,7 +45,6 @@ public static partial class Game
 
     static void GameOver()
     {
-        buttons = new Dictionary<string, Action>();
         typer = Make("Typer", default, null, "Typer").AddComponent<Text>();
         GameObject gameOver = Make("GameOver", default);
         gameOver.AddComponent<AudioSource>();
@@ -59,14 +58,12 @@ public static partial class Game
 
     static void Credits()
     {
-        buttons = new Dictionary<string, Action>();
         Make("Credits", default).AddComponent<CreditsController>();
     }
 
     /// <summary>The ground is x and z, y is up: the player starts at z 0 and Sans stands at z 20.</summary>
     static void Fight()
     {
-        buttons = new Dictionary<string, Action>();
         waves = new List<GameObject>();
         Make("GameManager", default, null, "GameManager").AddComponent<GameManagerController>();
         AudioSource music = Make("AudioManager", default, null, "AudioManager").AddComponent<AudioSource>();
