@@ -148,14 +148,13 @@ public class DialogueController : MonoBehaviour
             PlayVoice();
 
             // This check runs after TextTiping, so the key press only takes effect from the next
-            // frame.
-            if (Input.anyKeyDown)
+            // frame, and not once the line has finished.
+            if (state == STATE.TYPING && Input.anyKeyDown)
             {
                 characterSpeed = maxCharacterClickSpeed;
             }
         }
-
-        if ((state == STATE.WAITING) && Input.anyKeyDown)
+        else if ((state == STATE.WAITING) && Input.anyKeyDown)
         {
             EndWaiting();
         }

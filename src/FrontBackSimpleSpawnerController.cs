@@ -27,8 +27,7 @@ public class FrontBackSimpleSpawnerController : MonoBehaviour
             burstTimer += Time.deltaTime;
             spawnTimer += Time.deltaTime;
 
-            // Each frame past time2Burst queues another ResetBurst, so several resets follow
-            // burstDelay seconds later.
+            // Past time2Burst, one ResetBurst at a time is queued, burstDelay seconds later.
             if (burstTimer < time2Burst)
             {
                 if (spawnTimer > time2Spawn)
@@ -50,7 +49,7 @@ public class FrontBackSimpleSpawnerController : MonoBehaviour
                     spawnTimer = 0;
                 }
             }
-            else
+            else if (!IsInvoking("ResetBurst"))
             {
                 Invoke("ResetBurst", burstDelay);
             }

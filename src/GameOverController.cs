@@ -152,14 +152,14 @@ public class GameOverController : MonoBehaviour
 
             PlayVoice();
 
-            // Runs after TextTiping, so the speed-up applies from the next frame.
-            if (Input.anyKeyDown)
+            // Runs after TextTiping, so the speed-up applies from the next frame, and not
+            // once the line has finished.
+            if (state == STATE.TYPING && Input.anyKeyDown)
             {
                 characterSpeed = maxCharacterClickSpeed;
             }
         }
-
-        if ((state == STATE.WAITING) && Input.anyKeyDown)
+        else if ((state == STATE.WAITING) && Input.anyKeyDown)
         {
             EndWaiting();
         }

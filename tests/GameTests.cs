@@ -167,6 +167,7 @@ public class GameTests
         screen = Run("wait 1");
         Assert.Contains("sans: GOAL at (0.0, 1.0, 20.0)", screen);
         Assert.DoesNotContain("MISS", screen);
+        Run("wait 0.5");
         Assert.StartsWith("nope", Game.typer.text);
     }
 
@@ -234,6 +235,21 @@ public class GameTests
         Run("hold W 1.7", "press LeftControl", "wait 2");
         Assert.True(Game.dialogueBox.activeSelf);
         Assert.Equal(0, Count("BoneLine(Clone)"));
+        Talk();
+        // Frames with a new line: a gap over 1.5 s parts two bursts, and no burst outlasts time2Burst (3 s).
+        var seen = Engine.objects.ToHashSet();
+        var spawns = new System.Collections.Generic.List<int>();
+        for (int frame = 0; frame < 750; frame++)
+        {
+            Run("wait 0.02");
+            if (Engine.objects.Where(o => o.name == "BoneLine(Clone)").Count(seen.Add) > 0) spawns.Add(frame);
+        }
+        Assert.True(spawns.Count > 8);
+        for (int i = 1, start = spawns[0]; i < spawns.Count; i++)
+        {
+            if (spawns[i] - spawns[i - 1] > 75) start = spawns[i];
+            Assert.InRange(spawns[i] - start, 0, 150);
+        }
     }
 
     [Fact]
@@ -325,6 +341,10 @@ public class GameTests
         Assert.True(Game.dialogueBox.activeSelf);
         Run("press Return");
         Assert.False(Game.dialogueBox.activeSelf);
+        // A key in the frame that a line before the last one finishes leaves it up to be read.
+        Run("hold W 0.3", "hold S 0.3");
+        for (int i = 0; i < 100 && Game.typer.text != "still coming? ok. no hard feelings."; i++) Run("press Return");
+        Assert.Equal("still coming? ok. no hard feelings.", Game.typer.text);
     }
 
     [Fact]

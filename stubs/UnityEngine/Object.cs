@@ -126,13 +126,19 @@ namespace UnityEngine
     {
         internal bool started;
 
+        readonly List<string> invoking = new List<string>();
+
         public void Invoke(string methodName, float time)
         {
+            invoking.Add(methodName);
             Engine.Later(time, gameObject, () =>
             {
+                invoking.Remove(methodName);
                 if (!Engine.Call(this, methodName, null)) throw new MissingMethodException($"Invoke {methodName} on {name}");
             });
         }
+
+        public bool IsInvoking(string methodName) => invoking.Contains(methodName);
     }
 
     /// <summary>A child's position follows its parent's; rotations are not inherited.</summary>
