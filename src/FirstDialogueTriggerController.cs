@@ -26,7 +26,7 @@ public class FirstDialogueTriggerController : MonoBehaviour
     {
         if (coll.CompareTag("Player"))
         {
-            GameObject trigger = Instantiate(secondDialogueTrigger, playerPos , Quaternion.identity);            
+            Instantiate(secondDialogueTrigger, playerPos, Quaternion.identity);
             Sans.SendMessage("FirstDialogue");
             // Destroyed so the first dialogue can only start once.
             Destroy(gameObject);
