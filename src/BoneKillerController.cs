@@ -15,11 +15,11 @@ public class BoneKillerController : MonoBehaviour
 
         for(int i = 0; i < frontBonez.Length; i++)
         {
-            Destroy(frontBonez[i].gameObject);
+            Destroy(frontBonez[i]);
         }
         for (int i = 0; i < backBonez.Length; i++)
         {
-            Destroy(backBonez[i].gameObject);
+            Destroy(backBonez[i]);
         }
     }
 }

@@ -50,7 +50,7 @@ public class DialogueController : MonoBehaviour
     {
         textDialogue = GameObject.FindGameObjectWithTag("Typer").GetComponent<Text>();
         // Split on '\n' only, so a file saved with CRLF keeps a trailing '\r' on each line.
-        textLines = (textDialogueFile.text.Split('\n'));
+        textLines = textDialogueFile.text.Split('\n');
         textDialogue.text = string.Empty;
         characterSpeed = minCharacterSpeed;
 

@@ -50,7 +50,7 @@ public class GameOverController : MonoBehaviour
     {
         textDialogue = GameObject.FindGameObjectWithTag("Typer").GetComponent<Text>();
         // Split on '\n' only; a CRLF file leaves a '\r' at the end of each line.
-        textLines = (textDialogueFile.text.Split('\n'));
+        textLines = textDialogueFile.text.Split('\n');
         textDialogue.text = string.Empty;
         characterSpeed = minCharacterSpeed;
 

@@ -82,7 +82,7 @@ public class SansController : MonoBehaviour {
     /// Runs evadeDelay after the dodge ends; removes the miss text then starts the slide back.
     /// </summary>
     void DoReturn() {
-        Destroy(miss.gameObject);
+        Destroy(miss);
         animationTime = 0;
         state = STATE.RETURNFROMEVADE;
     }
