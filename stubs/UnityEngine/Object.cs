@@ -73,7 +73,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
 
         /// <summary>Active with all its parents, in the scene and not destroyed.</summary>
